@@ -1243,12 +1243,12 @@ public  class OtherNpcController : MVCBehavior
                                      if (player.playerID.Equals(ProxyManager.Instance.RetrieveProxy<ChatProxy>().wholePrivateChatList[i].otherPlayerID))
                                      {
                                                 // The online notice is raised once per friend. A
-                                                // friend seen again returns early and is never
-                                                // spawned by this call.
+                                                // friend seen again only refreshes the online state
+                                                // and is spawned like anyone else.
                                                 if (hasonlinefriends.Contains(player.playerID))
                                                 {
                                                            EventCenter.HandleGameEvent(GameEventType.GAME_REFRESH_FRIEND_ONLINE_EVENT, player.playerID);
-                                                           return;
+                                                           break;
                                                 }
                                                 else
                                                 {
@@ -1339,15 +1339,12 @@ public  class OtherNpcController : MVCBehavior
                             }
                         }
                         netPlayerDic.Remove(tmp.NpcID);
-                        // The break ends the loop over the message, so entries after the first
-                        // known player in this message are not processed.
-                        break;
+                        continue;
                     }
                     if (tmp)
                     {
                         tmp.SetTarget(player.position);
                     }
-                    break;
                 }
             }
         }
@@ -1655,10 +1652,7 @@ public  class OtherNpcController : MVCBehavior
                           }
                           npc.Init(monster, heroinfo.ModelIDKey);
                 string mName=null;
-                          // This tests followId against null, while CreateMonster routes on
-                          // IsNullOrEmpty. A monster whose followId is an empty string is placed
-                          // in monsterFollowDic here, not in monsterDic.
-                          if (monster.followId == null)
+                          if (string.IsNullOrEmpty(monster.followId))
                           {
                                      monsterDic[monster.MonsterID] = npc;
                                      ViewUtil.ShowMonsterName(model.transform, monster.MonsterName, heroinfo.ModelHeigh, monster.MonsterID, true, 1, monster.monsterGradeType, monster.LV, monster.type);

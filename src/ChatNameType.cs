@@ -1,0 +1,7 @@
+/// <summary>
+/// 聊天名字的类型
+/// </summary>
+public enum ChatNameType
+{
+	systemName,
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// 新怪物出生
+/// </summary>
+public class NotifyMonsterBornMsg
+{
+	public MonsterInfo newMonster;
+}

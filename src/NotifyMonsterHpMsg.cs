@@ -1,0 +1,9 @@
+/// <summary>
+/// 目标身上的伤害效果
+/// </summary>
+public class NotifyMonsterHpMsg
+{
+	public string monsterID;
+
+	public CutBloodHurtEffect cutBloodHurtEffect;
+}

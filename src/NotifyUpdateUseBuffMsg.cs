@@ -1,0 +1,7 @@
+/// <summary>
+/// 喝药
+/// </summary>
+public class NotifyUpdateUseBuffMsg
+{
+	public string attackerID;
+}
