@@ -122,6 +122,10 @@ public class FightRequestTests : GameTest
 		}
 
 		Assert.Equal(new[] { "m2", "m1", "p1", "m2" }, targets);
+
+		controller.monsterDic["m1"].transform.position = new Vector3(30, 0, 0);
+		Raise(GameEventType.GAME_CHANGE_TARGET_EVENT, null);
+		Assert.Equal("m2", Hero.TargetNpc.NpcID);
 	}
 
 	[Fact]
@@ -186,8 +190,9 @@ public class FightRequestTests : GameTest
 	[Fact]
 	public void BeastsBirdsAndJhhNearTheHeroAreReportedAndAgainAfterThreeSeconds()
 	{
-		Monsters(Monster("wolf", 4, type: MonsterType.Beast, lv: "10"), Monster("eagle", 0, 7, type: MonsterType.BIRD, lv: "15"),
-			Monster("ghost", 0, -4, type: MonsterType.JHH, lv: "0"), Monster("looker", 1, 1, type: MonsterType.LOOKER));
+		// Radius 5 + 0.4 × (monster level - 10), the difference clamped to -5..5, to the mesh's edge 0.5 nearer.
+		Monsters(Monster("wolf", 4, type: MonsterType.Beast, lv: "10"), Monster("eagle", 0, 3, type: MonsterType.BIRD, lv: "0"),
+			Monster("ghost", 0, -9, type: MonsterType.JHH, lv: "30"), Monster("looker", 1, 1, type: MonsterType.LOOKER));
 
 		Frames(0.6f);
 		Assert.Equal(new[] { "mk wolf", "mk eagle" }, Sent());
