@@ -53,7 +53,7 @@ public class DataManager
 	private static T Retrive<T>(Dictionary<string, T> dic, string key) where T : class
 	{
 		T value;
-		return key != null && dic.TryGetValue(key, out value) ? value : null;
+		return dic.TryGetValue(key, out value) ? value : null;
 	}
 
 	/// <summary>
