@@ -12,12 +12,17 @@ public class Monster : AbstractNpc
 	/// </summary>
 	public float modelWidth;
 
+	protected override void Awake()
+	{
+		base.Awake();
+		modelWidth = GetComponent<CapsuleCollider>().radius;
+	}
+
 	public virtual void Init(MonsterInfo info, string modelKey)
 	{
 		monsterInfo = info;
 		NpcID = info.MonsterID;
 		followId = info.followId;
-		modelWidth = GetComponent<CapsuleCollider>().radius;
 	}
 
 	public void Stop()

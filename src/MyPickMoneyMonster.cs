@@ -1,4 +1,3 @@
-using UnityEngine;
 
 /// <summary>
 /// 主角的捡金币宠物, 只在客户端, 跟着主角走
@@ -14,7 +13,6 @@ public class MyPickMoneyMonster : Monster
 	{
 		monsterInfo = info;
 		followId = UserData.Instance.UserUniqueID;
-		modelWidth = GetComponent<CapsuleCollider>().radius;
 		navAgent.stoppingDistance = followDistance;
 	}
 
