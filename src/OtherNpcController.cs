@@ -171,7 +171,7 @@ public  class OtherNpcController : MVCBehavior
       }
     foreach (var item in netPlayerDic)
     {
-      if (item.Key.Equals(id))
+      if (item.Key.Equals(id) && item.Value != null)
       {
         return item.Value.transform;
       }
@@ -204,7 +204,7 @@ public  class OtherNpcController : MVCBehavior
                                      // reached players can be left out even if they are nearer.
                                      if (Close123list.Count < maxCount)
                                      {
-                                                if (!Close123list.Contains(item))
+                                                if (item != null && !Close123list.Contains(item))
                                                 {
                                                            float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
                                                            item.distance = dis;
@@ -228,7 +228,7 @@ public  class OtherNpcController : MVCBehavior
                                      if (Close123list.Count < maxCount)
                                      {
                                     //排除队友和自己的宠物
-                                                if ((!teamProxy.IsTeammate(item.followId)) && (item.followId != UserData.Instance.UserUniqueID)&&!Close123list.Contains(item))
+                                                if (item != null && (!teamProxy.IsTeammate(item.followId)) && (item.followId != UserData.Instance.UserUniqueID)&&!Close123list.Contains(item))
                                                 {
                                                     float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
                                                     item.distance = dis;
@@ -248,7 +248,7 @@ public  class OtherNpcController : MVCBehavior
                           {
                                      if (Close123list.Count < maxCount)
                                      {
-                                                if (!Close123list.Contains(item))
+                                                if (item != null && !Close123list.Contains(item))
                                                 {
 
                                                            float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
@@ -279,6 +279,8 @@ public  class OtherNpcController : MVCBehavior
                           //遍历怪物
                           foreach (var item in monsterDic.Values)
                           {
+                                     if (item == null)
+                                                continue;
                                      float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
                                      // Only monsterDic is searched here, so auto-targeting never
                                      // selects pets or other players.
@@ -648,7 +650,8 @@ public  class OtherNpcController : MVCBehavior
                /// </summary>
                void ShowHurtEffect(Transform target, HurtInfo.HurtEffectType[]  hurtEffectType, string number = null)
                {
-                            IEShowHurtEffect(target, hurtEffectType, number);
+                            if (target)
+                                       IEShowHurtEffect(target, hurtEffectType, number);
       }
 
     /// <summary>
@@ -778,7 +781,8 @@ public  class OtherNpcController : MVCBehavior
     /// </summary>
   void ShowAttackEffect(Transform target, AttackerInfo.AttackEffectType[] effects)
   {
-    IEShowAttackEffect(target, effects);
+    if (target)
+      IEShowAttackEffect(target, effects);
   }
 
     /// <summary>
@@ -1100,6 +1104,8 @@ public  class OtherNpcController : MVCBehavior
       List<string> ids = new List<string>();
       foreach (var item in monsterDic.Values)
       {
+        if (item == null)
+          continue;
         float dis = Vector2.Distance(currentPos, new Vector2(item.transform.position.x, item.transform.position.z));
         if (dis < data.vialdRadius)
         {
@@ -1108,7 +1114,7 @@ public  class OtherNpcController : MVCBehavior
       }
       foreach (var item in monsterFollowDic.Values)
       {
-        if (!teamProxy.IsTeammate(item.followId) && (item.followId != UserData.Instance.UserUniqueID))
+        if (item != null && !teamProxy.IsTeammate(item.followId) && (item.followId != UserData.Instance.UserUniqueID))
         {
         float dis = Vector2.Distance(currentPos, new Vector2(item.transform.position.x, item.transform.position.z));
         if (dis < data.vialdRadius)
@@ -1119,6 +1125,8 @@ public  class OtherNpcController : MVCBehavior
       }
       foreach (var item in netPlayerDic.Values)
       {
+        if (item == null)
+          continue;
         float dis = Vector2.Distance(currentPos, new Vector2(item.transform.position.x, item.transform.position.z));
         // The hero's own level gate skips every net player. A player is added only when in range
         // and not in game level 1.
@@ -1151,6 +1159,8 @@ public  class OtherNpcController : MVCBehavior
         List<string> ids = new List<string>();
         foreach (var item in monsterDic.Values)
         {
+            if (item == null)
+                continue;
             float dis = Vector3.Distance(UserData.Instance.myPlayer.transform.position,item.transform.position);
             if (item.monsterInfo.monsterGradeType != 99 && dis < data.vialdRadius)
             {
@@ -1159,7 +1169,7 @@ public  class OtherNpcController : MVCBehavior
         }
         foreach (var item in monsterFollowDic.Values)
         {
-            if (!teamProxy.IsTeammate(item.followId)&&(item.followId != UserData.Instance.UserUniqueID))
+            if (item != null && !teamProxy.IsTeammate(item.followId)&&(item.followId != UserData.Instance.UserUniqueID))
             {
                 float dis = Vector3.Distance(UserData.Instance.myPlayer.transform.position, item.transform.position);
                 if (item.monsterInfo.monsterGradeType != 99 && dis < data.vialdRadius)
@@ -1190,7 +1200,7 @@ public  class OtherNpcController : MVCBehavior
         List<string> ids = new List<string>();
         foreach (var item in netPlayerDic.Values)
         {
-            if (teamProxy.IsTeammate(item.NpcID))
+            if (item != null && teamProxy.IsTeammate(item.NpcID))
             {
                 float dis = Vector3.Distance(UserData.Instance.myPlayer.transform.position, item.transform.position);
                 if (dis < data.vialdRadius)
@@ -1365,7 +1375,8 @@ public  class OtherNpcController : MVCBehavior
         {
             NetPlayer exitNPC = netPlayerDic[msg.exitAccount];
             netPlayerDic.Remove(msg.exitAccount);
-            Destroy(exitNPC.gameObject);
+            if (exitNPC != null)
+                Destroy(exitNPC.gameObject);
         }
         // Pets following the exiting player are removed even when the player was not known.
         HandleRemoveMonster(msg.exitAccount);
@@ -1375,7 +1386,8 @@ public  class OtherNpcController : MVCBehavior
     {
         foreach (var item in netPlayerDic)
         {
-            Destroy(item.Value.gameObject);
+            if (item.Value != null)
+                Destroy(item.Value.gameObject);
         }
         netPlayerDic.Clear();
     }
@@ -1422,7 +1434,7 @@ public  class OtherNpcController : MVCBehavior
 
                                      foreach (var item in monsterDic)
                                      {
-                                                if (item.Key == id)
+                                                if (item.Key == id && item.Value != null)
                                                 {
                                                            Close123listRemove(item.Value);
                                                            Destroy(item.Value.gameObject);
@@ -1434,7 +1446,7 @@ public  class OtherNpcController : MVCBehavior
                           {
                                      foreach (var item in monsterFollowDic)
                                      {
-                                                if (item.Key == id)
+                                                if (item.Key == id && item.Value != null)
                                                 {
                                                            Destroy(item.Value.gameObject);
                                                 }
@@ -1445,7 +1457,7 @@ public  class OtherNpcController : MVCBehavior
                           {
                                      foreach (var item in netPlayerDic)
                                      {
-                                                if (item.Key == id)
+                                                if (item.Key == id && item.Value != null)
                                                 {
                                                            Close123listRemove(item.Value);
                                                            Destroy(item.Value.gameObject);
@@ -1460,7 +1472,7 @@ public  class OtherNpcController : MVCBehavior
     {
         foreach (var item in netPlayerDic)
         {
-            if (item.Key == npci)
+            if (item.Key == npci && item.Value != null)
             {
                 Close123listRemove(item.Value);
                 item.Value.EnqueueModel();
@@ -1476,7 +1488,7 @@ public  class OtherNpcController : MVCBehavior
         string isRemove = null;
         foreach (var item in monsterFollowDic)
         {
-            if (item.Value.followId == npci)
+            if (item.Value != null && item.Value.followId == npci)
             {
                 isRemove = item.Key;
                 Destroy(item.Value.gameObject);
@@ -1591,7 +1603,9 @@ public  class OtherNpcController : MVCBehavior
             }
             else if (monsterFollowDic[monster.MonsterID] == null)
             {
-                MonsterModelLoad(heroinfo, monster);
+                // A null placeholder is a pet still loading; only a destroyed model is loaded again.
+                if (!ReferenceEquals(monsterFollowDic[monster.MonsterID], null))
+                    MonsterModelLoad(heroinfo, monster);
             } 
             else
             {
@@ -1599,7 +1613,7 @@ public  class OtherNpcController : MVCBehavior
                 
                 m.Init(monster, heroinfo.ModelIDKey);
                 monsterFollowDic[monster.MonsterID] = m;
-                                     if (netPlayerDic.ContainsKey(monster.followId))
+                                     if (netPlayerDic.ContainsKey(monster.followId) && netPlayerDic[monster.followId] != null)
                                      {
                                                 // This assigns the component's own name, that is the
                                                 // controller's GameObject name, not the pet's label.
@@ -1632,7 +1646,7 @@ public  class OtherNpcController : MVCBehavior
                           {
                                      model.transform.position = UserData.Instance.myPlayer.transform.position;
                           }
-                          else if (netPlayerDic.ContainsKey(monster.followId))
+                          else if (netPlayerDic.ContainsKey(monster.followId) && netPlayerDic[monster.followId] != null)
                           {
                                      model.transform.position = netPlayerDic[monster.followId].gameObject.transform.position;
                           }
@@ -1664,7 +1678,7 @@ public  class OtherNpcController : MVCBehavior
                                      {
                                                mName = Localization.Instance["mfollowName"];
                                      }
-                                     else if (netPlayerDic.ContainsKey(monster.followId))
+                                     else if (netPlayerDic.ContainsKey(monster.followId) && netPlayerDic[monster.followId] != null)
                                      {
                                          mName = string.Format(Localization.Instance["followName"], netPlayerDic[monster.followId].otherData.userName);
                                      }
@@ -1735,22 +1749,28 @@ public  class OtherNpcController : MVCBehavior
                               // animation plays. Later events for the same id then fall through to
                               // the "cwb" report in NotifyMonsterMove.
                               monsterDic.Remove(npcid);
-                              m.PlayDieAction();
-                              m.Stop();
+                              if (m != null)
+                              {
+                                         m.PlayDieAction();
+                                         m.Stop();
+                              }
                                Close123listRemove(m);
                 }
                  else if (monsterFollowDic.ContainsKey(npcid))
                  {
                            //if跟随队友死亡不用隐藏箭头
-                           if (monsterFollowDic[npcid].followId == UserData.Instance.UserUniqueID)
+                           if (monsterFollowDic[npcid] != null && monsterFollowDic[npcid].followId == UserData.Instance.UserUniqueID)
                            {
                                       EventCenter.HandleGameEvent(GameEventType.GAME_HIDDEN_FOLLOW_ICON_EVENT, null);
                            }
                            Monster m = monsterFollowDic[npcid];
                     monsterFollowDic.Remove(npcid);
+                    if (m != null)
+                    {
                     m.PlayDieAction();
                
                               m.Stop();
+                    }
                 }
     }
 
@@ -1759,7 +1779,7 @@ public  class OtherNpcController : MVCBehavior
     /// </summary>
     void NotifyPlayerDied(string npcid)
     {
-        if (netPlayerDic.ContainsKey(npcid))
+        if (netPlayerDic.ContainsKey(npcid) && netPlayerDic[npcid] != null)
         {
             NetPlayer dieNet = netPlayerDic[npcid];
             dieNet.isDie = true;
@@ -1890,7 +1910,7 @@ public  class OtherNpcController : MVCBehavior
     {
         foreach (var item in monsterFollowDic)
         {
-            if (!netPlayerDic.ContainsKey(item.Value.followId) && item.Value.followId != UserData.Instance.UserUniqueID)
+            if (item.Value != null && !netPlayerDic.ContainsKey(item.Value.followId) && item.Value.followId != UserData.Instance.UserUniqueID)
             {
                 // Keys are collected first and removed after the loop, because a Dictionary cannot
                 // be changed while it is being enumerated.
@@ -1916,7 +1936,7 @@ public  class OtherNpcController : MVCBehavior
             return;
         foreach (var item in netPlayerDic)
         {
-            if (item.Key == null || item.Value.gameObject == null)
+            if (item.Key == null || item.Value == null)
                 continue;
 
             float dis = Vector3.Distance(UserData.Instance.myPlayer.transform.position, item.Value.gameObject.transform.position);

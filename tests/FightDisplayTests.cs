@@ -15,11 +15,11 @@ public class FightDisplayTests : GameTest
 	static void Attack(string attacker, string target, ActionParamEnum action, int heroIndex = -1) =>
 		Raise(GameEventType.GAME_NOTIFY_UPDATE_ATTACK_EVENT, new NotifyUpdateAttackMsg { attackerID = attacker, targetID = target, attackerAction = action, heroIndex = heroIndex });
 
-	static void Hurt(string target, int number, int effectID = 0, float hpPercent = 0.5f, params HurtInfo.HurtEffectType[] effects) =>
+	static void Hurt(string target, int number, int effectID = 0, float hpPercent = 0.5f, string attacker = "hero01", params HurtInfo.HurtEffectType[] effects) =>
 		Raise(GameEventType.GAME_NOTIFY_UPDATE_HURT_EVENT, new NotifyUpdateHurtMsg
 		{
 			mHurtedInfo = new HurtInfo { npcID = target, actionID = HurtAction, hurtNumber = number, hpPercent = hpPercent, hurtEffects = effects.Length > 0 ? effects : null },
-			mAttackInfo = new AttackerInfo { npcID = "hero01", hpPercent = 0.9f },
+			mAttackInfo = new AttackerInfo { npcID = attacker, hpPercent = 0.9f },
 			hurtEffectInfo = new HurtEffectInfo { effectID = effectID, freezetimerOrDistance = 2 },
 		});
 
@@ -29,12 +29,14 @@ public class FightDisplayTests : GameTest
 		Attack("m1", "hero01", ActionParamEnum.Mode_Attack + 2);
 		Attack("ghost", "hero01", ActionParamEnum.Mode_Attack + 1);
 		Attack("m1", "ghost", ActionParamEnum.Mode_Attack + 1);
+		controller.netPlayerDic.Add("loading", null);
+		Attack("loading", "hero01", ActionParamEnum.Mode_Attack + 1);
 
 		Monster m1 = controller.monsterDic["m1"];
 		Assert.Equal((int)ActionParamEnum.Mode_Attack + 2, Action(m1));
 		Assert.Equal(-1f, m1.transform.forward.x, 3);
 		Assert.Null(m1.currentSkillID);
-		Assert.Equal(new[] { "cwb ghost", "cwb ghost" }, Sent());
+		Assert.Equal(new[] { "cwb ghost", "cwb ghost", "cwb loading" }, Sent());
 	}
 
 	[Fact]
@@ -71,7 +73,7 @@ public class FightDisplayTests : GameTest
 	public void HurtShowsActionNumberTextsAndBothHpValues()
 	{
 		Monster m1 = controller.monsterDic["m1"];
-		Hurt("m1", 120, 0, 0.5f, HurtInfo.HurtEffectType.HURT_DOUBLE_HIT, HurtInfo.HurtEffectType.HURT_SHANBI, (HurtInfo.HurtEffectType)99);
+		Hurt("m1", 120, 0, 0.5f, "hero01", HurtInfo.HurtEffectType.HURT_DOUBLE_HIT, HurtInfo.HurtEffectType.HURT_SHANBI, (HurtInfo.HurtEffectType)99);
 
 		Assert.Equal((int)HurtAction, Action(m1));
 		Assert.True(m1.isDamage);
@@ -117,6 +119,8 @@ public class FightDisplayTests : GameTest
 		Assert.Equal(effectID == 6, Vector3.Distance(m1.transform.position, new Vector3(3, 0, 0)) > 0.01f);
 		Frames(0.6f);
 		Assert.False(ShowsEffect(bearer, effect));
+
+		Hurt("ghost", 0, effectID, attacker: "nobody");
 	}
 
 	[Fact]

@@ -68,6 +68,7 @@ public class FightRequestTests : GameTest
 		Players(Player("mate", 0, 3));
 		Teammate("mate");
 		Monsters(Monster("matePet", 0, 0, followId: "mate"));
+		Loading();
 
 		Vfx(GameEventType.GAME_REPORT_CALCULATE_VFX_HURT_EVENT, 6);
 		UserData.Instance.Level = 4;
@@ -84,6 +85,7 @@ public class FightRequestTests : GameTest
 		boss.monsterGradeType = 99;
 		Monsters(Monster("m1", 3), Monster("m2", 10), boss);
 		PlayerAndPets();
+		Loading();
 
 		Vfx(GameEventType.GAME_CHAOFENG_VFX_EVENT, 6);
 		Assert.Empty(Tips());
@@ -100,6 +102,7 @@ public class FightRequestTests : GameTest
 		Players(Player("mate1", 3, 0), Player("mate2", 15, 0), Player("other", 2, 0));
 		Teammate("mate1");
 		Teammate("mate2");
+		Loading();
 
 		Vfx(GameEventType.GAME_REPORT_ADDHP_VFX_CHOOSEFRIEND_EVENT, 6);
 
@@ -113,6 +116,7 @@ public class FightRequestTests : GameTest
 		boss.monsterGradeType = 99;
 		Monsters(Monster("m1", 6), Monster("m2", 0, 3), Monster("m3", 20), boss, Monster("myPet", 0, 0, followId: "hero01"));
 		Players(Player("p1", 0, -9));
+		Loading();
 
 		List<string> targets = new List<string>();
 		for (int i = 0; i < 4; i++)
@@ -132,6 +136,7 @@ public class FightRequestTests : GameTest
 	public void SkillButtonPicksTheNearestMonsterAndSendsItsCommand()
 	{
 		Monsters(Monster("m1", 4), Monster("m2", 0, 3), Monster("guard", 1, 1, key: "CityGuardNPC"));
+		Loading();
 		SkillDataAndOperateInfo button = new SkillDataAndOperateInfo { SkillData = new SkillData { attackRadius = 5 }, OperateInfo = SkillKey };
 
 		Raise(GameEventType.GAME_TOUCH_OPERATE_BUTTON_EVENT, button);

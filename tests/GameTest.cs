@@ -94,6 +94,14 @@ public abstract class GameTest : IGameEvent, IDisposable
 		Raise(GameEventType.GAME_NOTIFY_NETPLAYER_ENTER_EVENT, msg);
 	}
 
+	/// <summary>A monster, a pet and a player whose models are still loading: their entries are null.</summary>
+	protected void Loading()
+	{
+		controller.monsterDic.Add("loading", null);
+		controller.monsterFollowDic.Add("loadingPet", null);
+		controller.netPlayerDic.Add("loadingPlayer", null);
+	}
+
 	protected static void Teammate(string id) =>
 		ProxyManager.Instance.RetrieveProxy<TeamProxy>().teamInfoList.Add(new TeamInfo { teamMateID = id, teamId = "t1" });
 

@@ -42,6 +42,13 @@ public class MonsterTests : GameTest
 		Assert.Equal("我的宠物", Labels()["myPet"]);
 		Assert.Equal("玩家p1的宠物", Labels()["hisPet"]);
 		Assert.Same(controller.monsterFollowDic["myPet"].transform, Assert.Single(Raised<Transform>(GameEventType.GAME_SHOW_FOLLOW_ICON_EVENT)));
+
+		controller.monsterFollowDic.Add("loadingPet", null);
+		controller.netPlayerDic.Add("loading", null);
+		Monsters(Monster("loadingPet", 9, 9, followId: "hero01"), Monster("petOfLoading", 7, 7, followId: "loading"), Monster("petOfLoading", 7, 7, followId: "loading"));
+		Assert.Null(controller.monsterFollowDic["loadingPet"]);
+		AssertAt(new Vector3(7, 0, 7), controller.monsterFollowDic["petOfLoading"]);
+		Assert.Equal("怪petOfLoading", Labels()["petOfLoading"]);
 	}
 
 	[Fact]
@@ -75,7 +82,11 @@ public class MonsterTests : GameTest
 		Monsters(Monster("m1", 3, 0), Monster("myPet", 0, 0, followId: "hero01"), Monster("hisPet", 0, 0, followId: "p1"));
 		Monster m1 = controller.monsterDic["m1"], myPet = controller.monsterFollowDic["myPet"];
 
+		controller.monsterDic.Add("loading", null);
+		controller.monsterFollowDic.Add("loadingPet", null);
 		Raise(GameEventType.NOTIFY_SCENE_MONSTER_REMOVE_EVENT, "m1");
+		Raise(GameEventType.NOTIFY_SCENE_MONSTER_REMOVE_EVENT, "loading");
+		Raise(GameEventType.NOTIFY_SCENE_MONSTER_REMOVE_EVENT, "loadingPet");
 		Assert.Empty(controller.monsterDic);
 		Assert.Equal((int)ActionParamEnum.DIE, Action(m1));
 		Assert.True(m1.navAgent.isStopped);
@@ -110,7 +121,8 @@ public class MonsterTests : GameTest
 		Monsters(Monster("m1", 3, 0), Monster("pet", 0, 0, followId: "hero01"));
 		Monster m1 = controller.monsterDic["m1"];
 
-		foreach (string id in new[] { "m1", "pet", "p1", "nobody" })
+		Loading();
+		foreach (string id in new[] { "m1", "pet", "p1", "nobody", "loading", "loadingPet", "loadingPlayer" })
 		{
 			Raise(GameEventType.GAME_REMOVE_SCENE_NOHAVE_OTHERS, new RetNormalAttackMsg { otherID = id });
 		}
@@ -128,9 +140,10 @@ public class MonsterTests : GameTest
 		Monsters(Monster("myPet", 0, 0, followId: "hero01"), Monster("hisPet", 0, 0, followId: "p1"));
 		Monster hisPet = controller.monsterFollowDic["hisPet"];
 		Raise(GameEventType.NOTIFY_REMOVE_NPC_FROM_DIC_EVENT, "p1");
+		controller.monsterFollowDic.Add("loadingPet", null);
 
 		Frames(10.5f);
-		Assert.Equal(new[] { "myPet" }, controller.monsterFollowDic.Keys);
+		Assert.Equal(new[] { "loadingPet", "myPet" }, controller.monsterFollowDic.Keys.Order());
 		Assert.False(hisPet.gameObject.activeSelf);
 	}
 }

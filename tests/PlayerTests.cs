@@ -68,11 +68,14 @@ public class PlayerTests : GameTest
 		NetPlayer p1 = controller.netPlayerDic["p1"];
 		Monster pet = controller.monsterFollowDic["pet1"];
 
+		controller.monsterFollowDic.Add("loadingPet", null);
+		controller.netPlayerDic.Add("loading", null);
 		Exit("p1");
 		Exit("nobody");
+		Exit("loading");
 
 		Assert.Equal(new[] { "p2" }, controller.netPlayerDic.Keys);
-		Assert.Empty(controller.monsterFollowDic);
+		Assert.Equal(new[] { "loadingPet" }, controller.monsterFollowDic.Keys);
 		Assert.False(p1);
 		Assert.False(pet);
 	}
@@ -88,6 +91,8 @@ public class PlayerTests : GameTest
 		Assert.Equal(new[] { "p2" }, controller.netPlayerDic.Keys);
 		Assert.True(p1.gameObject.activeSelf);
 
+		controller.netPlayerDic.Add("loading", null);
+		Raise(GameEventType.NOTIFY_REMOVE_NPC_WHICH_USEHOTPOINT_EVENT, "loading");
 		Raise(GameEventType.NOTIFY_REMOVE_NPC_WHICH_USEHOTPOINT_EVENT, "p2");
 		Assert.Empty(controller.netPlayerDic);
 		Assert.Empty(controller.monsterFollowDic);
@@ -109,6 +114,7 @@ public class PlayerTests : GameTest
 		Assert.False(m1.gameObject.activeSelf);
 		Assert.Single(controller.netPlayerDic);
 
+		controller.netPlayerDic.Add("loading", null);
 		Raise(GameEventType.GAME_CLEAR_ALL_OTHER_PLAYER_EVENT, null);
 		Assert.Empty(controller.netPlayerDic);
 		Assert.False(p1);
@@ -131,6 +137,8 @@ public class PlayerTests : GameTest
 
 		Raise(GameEventType.GAME_PLAYER_DIED_EVENT, "p1");
 		Raise(GameEventType.GAME_PLAYER_DIED_EVENT, "nobody");
+		controller.netPlayerDic.Add("loading", null);
+		Raise(GameEventType.GAME_PLAYER_DIED_EVENT, "loading");
 		Assert.True(controller.netPlayerDic["p1"].isDie);
 		Assert.Equal((int)ActionParamEnum.DIE, Action(controller.netPlayerDic["p1"]));
 		Assert.False(controller.netPlayerDic["p2"].isDie);
@@ -145,11 +153,12 @@ public class PlayerTests : GameTest
 	{
 		Players(Player("p1", 5, 0), Player("p2", 25, 0));
 		NetPlayer p2 = controller.netPlayerDic["p2"];
+		controller.netPlayerDic.Add("loading", null);
 
 		Frames(9.5f);
-		Assert.Equal(2, controller.netPlayerDic.Count);
+		Assert.Equal(3, controller.netPlayerDic.Count);
 		Frames(1);
-		Assert.Equal(new[] { "p1" }, controller.netPlayerDic.Keys);
+		Assert.Equal(new[] { "loading", "p1" }, controller.netPlayerDic.Keys.Order());
 		Assert.False(p2.gameObject.activeSelf);
 	}
 }
