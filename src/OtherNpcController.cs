@@ -211,7 +211,7 @@ public  class OtherNpcController : MVCBehavior
                                                           // Monsters with grade type 99 are left out of target
                                                           // cycling; CreateMonster treats grade 99 and above
                                                           // as state-display NPCs.
-                                                          if (dis <15f&&item.monsterInfo.monsterGradeType != 99)
+                                                          if (dis < maxDistance && item.monsterInfo.monsterGradeType != 99)
                                                            {   
                                                                     Close123list.Add(item);
                                                            }
@@ -232,7 +232,7 @@ public  class OtherNpcController : MVCBehavior
                                                 {
                                                     float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
                                                     item.distance = dis;
-                                                    if (dis<15f)
+                                                    if (dis < maxDistance)
                                                     {
                                                         Close123list.Add(item);
                                                     }
@@ -253,7 +253,7 @@ public  class OtherNpcController : MVCBehavior
 
                                                            float dis = Vector3.Distance(item.transform.position, UserData.Instance.myPlayer.transform.position);
                                                            item.distance = dis;
-                                                           if (dis < 15f)
+                                                           if (dis < maxDistance)
                                                            {
                                                                     Close123list.Add(item);
                                                            }
@@ -972,7 +972,7 @@ public  class OtherNpcController : MVCBehavior
                                      // The stored candidate may have moved out of the 15-unit
                                      // range since the list was built. In that case the list is
                                      // rebuilt and the nearest entry is taken again.
-                                     if (dis > 15f)
+                                     if (dis > maxDistance)
                                      {
                                                 RetriveClose123Target();
                                                 clickCount = 0;
