@@ -286,7 +286,6 @@ public  class OtherNpcController : MVCBehavior
                                      // selects pets or other players.
                                      if (dis < data.attackRadius)
                                      {
-                                                float modelWidth = item.GetComponent<CapsuleCollider>().radius;
                                                 if (item.tag != "CityNpc") 
                                                 {
                                                            // A shortestDistance of 0 means no candidate has
@@ -334,7 +333,7 @@ public  class OtherNpcController : MVCBehavior
                 if (msg.MsgID == NetMessageType.NOTIFY_NEAR_CAN_ATTACK_ID)
                            {
                                       float dis = Vector3.Distance(m.transform.position, UserData.Instance.myPlayer.transform.position);
-                                      m.navAgent.stoppingDistance = m.modelWidth + 1; ;
+                                      m.navAgent.stoppingDistance = m.modelWidth + 1;
                                       if (dis <= m.modelWidth + 1.5f)
                                       {
                                                 m.transform.LookAt(UserData.Instance.myPlayer.transform.position);
@@ -351,7 +350,7 @@ public  class OtherNpcController : MVCBehavior
                                       float dis = Vector3.Distance(m.transform.position, UserData.Instance.myPlayer.transform.position);
                                       // A far attacker stops 8 units away and only needs to be
                                       // within 8 to send "mc".
-                                      m.transform.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 8;
+                                      m.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 8;
                                       if (dis < 8)
                                       {
                                                 NetManager.Instance.SendBusinessContent("mc " + msg.attackerID);
@@ -418,7 +417,7 @@ public  class OtherNpcController : MVCBehavior
         {
           npc.mAttackTarget = target;
         }
-        if (npc as CityPlayer)
+        if (npc is CityPlayer)
         {
           // CityPlayer attacks rotate through Mode_Attack + 1, 2 and 3 in turn, for example 1, 2,
           // 3, 1. The counter is shared by all city players.
@@ -954,11 +953,10 @@ public  class OtherNpcController : MVCBehavior
 
     void HandleChangeTargetEvent()
     {
-      int Count = 0;
-      Count = monsterDic.Count + monsterFollowDic.Count + netPlayerDic.Count;
+      int count = monsterDic.Count + monsterFollowDic.Count + netPlayerDic.Count;
       // The list is rebuilt once the cycle has passed its end, or when the entity count has
       // changed since the last build. The Count < 0 test can never be true.
-      if (clickCount >= Close123list.Count|| Close123list.Count < 0 || Count != monsterDicCount)
+      if (clickCount >= Close123list.Count|| Close123list.Count < 0 || count != monsterDicCount)
       {
         clickCount = 0;
         RetriveClose123Target();
@@ -1950,7 +1948,7 @@ public  class OtherNpcController : MVCBehavior
 
         for(int i = 0; i < idKeyList.Count; i++)
         {
-            netPlayerDic[idKeyList[i]].EnqueueModel(); ;
+            netPlayerDic[idKeyList[i]].EnqueueModel();
             netPlayerDic.Remove(idKeyList[i]);
         }
         idKeyList.Clear();
