@@ -12,7 +12,7 @@ public  class OtherNpcController : MVCBehavior
                private const int maxScreen = 10;
                private const int maxDistance = 15;
                private int clickCount = 0;
-               private int monsterDicCount;
+               private int npcCount;
                /**
 			*  在线网络玩家
 			*/
@@ -195,7 +195,7 @@ public  class OtherNpcController : MVCBehavior
                           }
                           // The total entity count is stored so that HandleChangeTargetEvent can
                           // rebuild the list when any dictionary grows or shrinks.
-                          monsterDicCount = monsterDic.Count + monsterFollowDic.Count + netPlayerDic.Count;
+                          npcCount = monsterDic.Count + monsterFollowDic.Count + netPlayerDic.Count;
                           //遍历怪物
                           foreach (var item in monsterDic.Values)
                           {
@@ -650,13 +650,13 @@ public  class OtherNpcController : MVCBehavior
                void ShowHurtEffect(Transform target, HurtInfo.HurtEffectType[]  hurtEffectType, string number = null)
                {
                             if (target)
-                                       IEShowHurtEffect(target, hurtEffectType, number);
+                                       ShowHurtEffectText(target, hurtEffectType, number);
       }
 
     /// <summary>
     /// 显示伤害效果 字体的显示
     /// </summary>
-  void IEShowHurtEffect(Transform target, HurtInfo.HurtEffectType[] hurtEffectType, string number = null)
+  void ShowHurtEffectText(Transform target, HurtInfo.HurtEffectType[] hurtEffectType, string number = null)
     {
                           float h = target.GetComponent<CapsuleCollider>().height;
                  for (int i = 0; i < hurtEffectType.Length; i++)
@@ -781,13 +781,13 @@ public  class OtherNpcController : MVCBehavior
   void ShowAttackEffect(Transform target, AttackerInfo.AttackEffectType[] effects)
   {
     if (target)
-      IEShowAttackEffect(target, effects);
+      ShowAttackEffectText(target, effects);
   }
 
     /// <summary>
     /// 显示攻击效果 字体的显示
     /// </summary>
-  void IEShowAttackEffect(Transform target, AttackerInfo.AttackEffectType[] effects)
+  void ShowAttackEffectText(Transform target, AttackerInfo.AttackEffectType[] effects)
     {
                           float h = target.GetComponent<CapsuleCollider>().height;
                  for (int i = 0; i < effects.Length; i++)
@@ -956,7 +956,7 @@ public  class OtherNpcController : MVCBehavior
       int count = monsterDic.Count + monsterFollowDic.Count + netPlayerDic.Count;
       // The list is rebuilt once the cycle has passed its end, or when the entity count has
       // changed since the last build. The Count < 0 test can never be true.
-      if (clickCount >= Close123list.Count|| Close123list.Count < 0 || count != monsterDicCount)
+      if (clickCount >= Close123list.Count|| Close123list.Count < 0 || count != npcCount)
       {
         clickCount = 0;
         RetriveClose123Target();
@@ -1483,18 +1483,18 @@ public  class OtherNpcController : MVCBehavior
 
     void HandleRemoveMonster(string npci)
     {
-        string isRemove = null;
+        string removeKey = null;
         foreach (var item in monsterFollowDic)
         {
             if (item.Value != null && item.Value.followId == npci)
             {
-                isRemove = item.Key;
+                removeKey = item.Key;
                 Destroy(item.Value.gameObject);
             }
         }
-        if (isRemove != null)
+        if (removeKey != null)
         {
-            monsterFollowDic.Remove(isRemove);
+            monsterFollowDic.Remove(removeKey);
         }
     }
 
@@ -1791,9 +1791,9 @@ public  class OtherNpcController : MVCBehavior
      
     }
 
-    float timer;
-    float timer2;
-    float timer3;
+    float removeTimer;
+    float disTimer;
+    float disTwiceTimer;
     float checkRemoveTimer = 10;
     float checkDisTwice = 3;
     float checkDis = 0.5f;
@@ -1802,23 +1802,23 @@ public  class OtherNpcController : MVCBehavior
     /// </summary>
     void Update()
     {
-        timer += Time.deltaTime;
-        timer2 += Time.deltaTime;
+        removeTimer += Time.deltaTime;
+        disTimer += Time.deltaTime;
      
-        timer3 += Time.deltaTime;
+        disTwiceTimer += Time.deltaTime;
 
         // Despawning far players and orphaned pets runs every checkRemoveTimer (10) seconds; the
         // proximity alert runs every checkDis (0.5) seconds.
-        if (timer > checkRemoveTimer)
+        if (removeTimer > checkRemoveTimer)
         {
             CheckRemoveNetPlayer();
             CheckRemoveMonsterFollow();
-            timer = 0;
+            removeTimer = 0;
         }
-        if(timer2> checkDis)
+        if(disTimer> checkDis)
         {
             JudegDis();
-            timer2 = 0;
+            disTimer = 0;
         }
     }
 
@@ -1857,10 +1857,10 @@ public  class OtherNpcController : MVCBehavior
                                 }
                                 else
                                 {
-                                    if(timer3 >checkDisTwice)
+                                    if(disTwiceTimer >checkDisTwice)
                                     {
                                         NetManager.Instance.SendBusinessContent("mk " + item.Key);
-                                        timer3 = 0;
+                                        disTwiceTimer = 0;
                                     }
                                 }
                             }
