@@ -350,7 +350,7 @@ public  class OtherNpcController : MVCBehavior
                                       float dis = Vector3.Distance(m.transform.position, UserData.Instance.myPlayer.transform.position);
                                       // A far attacker stops 8 units away and only needs to be
                                       // within 8 to send "mc".
-                                      m.transform.GetComponent<UnityEngine.AI.NavMeshAgent>().stoppingDistance = 8;
+                                      m.navAgent.stoppingDistance = 8;
                                       if (dis < 8)
                                       {
                                                 NetManager.Instance.SendBusinessContent("mc " + msg.attackerID);
